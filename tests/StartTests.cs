@@ -7,7 +7,7 @@ using usb_cubby;
 
 namespace tests
 {
-	public class StartTests
+	public class StartTests : UiTest
 	{
 		[Fact]
 		public void FirstStartCreatesPasswordThenShowsTheFourTabs()
@@ -18,7 +18,6 @@ namespace tests
 			Assert.Equal(new[] { "Login Info", "Phones, e-mails, Addresses", "Settings", "Remote Control" },
 				Ui.Get<TabControl>(main, "tabControlFunctions").TabPages.Cast<TabPage>().Select(p => p.Text));
 			Assert.True(File.Exists(Path.Combine(Ui.DataFolder, "password.xml")));
-			Ui.Close(main);
 		}
 	}
 }

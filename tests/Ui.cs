@@ -11,6 +11,21 @@ using usb_cubby;
 
 namespace tests
 {
+	// Each test ends with no window left open, and no time-out left to expire in the next one
+	public abstract class UiTest : IDisposable
+	{
+		public void Dispose()
+		{
+			foreach ( Form form in Application.OpenForms.Cast<Form>().ToArray() )
+			{
+				if ( form is cubby && ((cubby)form).TimeoutTimer != null )
+					((cubby)form).TimeoutTimer.Stop();
+				form.Close();
+				form.Dispose();
+			}
+		}
+	}
+
 	// Drives the program as a user would: starts its main window and answers its dialogs
 	public static class Ui
 	{
@@ -64,18 +79,44 @@ namespace tests
 			Restart();
 		}
 
+		// A first start with the password "secret1", then the items added through the Add button of tab 0 or 1
+		public static cubby NewUser(int tab, params string[][] items)
+		{
+			FreshStart();
+			cubby main = Start(Fill("alice", "secret1", "secret1"));
+			Get<TabControl>(main, "tabControlFunctions").SelectedIndex = tab;
+			foreach ( string[] item in items )
+			{
+				Answer(Fill(item));
+				Get<Button>(main, "buttonAdd").PerformClick();
+			}
+			Shown.Clear();
+			return main;
+		}
+
+		public static cubby Login(string password, params Action<Form>[] steps)
+		{
+			return Start(new Action<Form>[] { Fill("alice", password) }.Concat(steps).ToArray());
+		}
+
+		public static string[] Texts(ListView list, int column)
+		{
+			return list.Items.Cast<ListViewItem>().Select(i => i.SubItems[column].Text).ToArray();
+		}
+
 		// Each step runs on the next modal form that opens (a dialog or a message box)
 		public static void Answer(params Action<Form>[] steps)
 		{
 			if ( answerer != null )
 				answerer.Dispose();
 			Queue<Action<Form>> queue = new Queue<Action<Form>>(steps);
+			HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
 			Form answered = null;
 			answerer = new Timer();
 			answerer.Interval = 50;
 			answerer.Tick += delegate
 			{
-				Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+				Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && ! before.Contains(f));
 				if ( top == null || top == answered || queue.Count == 0 )
 					return;
 				answered = top;
