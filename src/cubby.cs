@@ -639,15 +639,18 @@ namespace usb_cubby
 						{
 							bClipboradWasUsed = false;
 						}
+						else
+						{
+							Marshal.FreeHGlobal(hglb);
+						}
 						CloseClipboard();
-						Marshal.FreeHGlobal(hglb);
 					}
 				}
 			}
 
 			TimeoutTimer.Stop();
 			MessageBox.Show("usb-cubby session has been expired!","Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-			Application.Exit();
+			this.Invoke(new MethodInvoker(Application.Exit));
 		}
 		
 		#endregion

@@ -3,12 +3,12 @@
  * where no Windows API exists (App.config's dllmap sends user32.dll here).
  * The system menu: GetSystemMenu gives a handle of this library's own, and AppendMenu
  * accepts items into it; Mono draws no system menu, so nothing shows them.
- * The clipboard: one of this library's own, holding a copy of the last text set into it
- * while it is open. Text is always offered, as the program copies only text.
+ * The clipboard: one of this library's own, holding the last text set into it while it is
+ * open. As on Windows, it owns that memory from then on and frees it when it is replaced.
+ * Text is always offered, as the program copies only text.
  */
 #include <stdint.h>
 #include <stdlib.h>
-#include <string.h>
 
 #define CF_TEXT 1
 #define CF_UNICODETEXT 13
@@ -51,17 +51,11 @@ int CloseClipboard(void)
 	return 1;
 }
 
-int SetClipboardData(unsigned int uFormat, const uint16_t *data)
+int SetClipboardData(unsigned int uFormat, uint16_t *data)
 {
-	size_t length = 0;
 	if (!clipboard_open || !data)
 		return 0;
-	while (data[length])
-		length++;
 	free(clipboard_text);
-	clipboard_text = malloc((length + 1) * sizeof(uint16_t));
-	if (!clipboard_text)
-		return 0;
-	memcpy(clipboard_text, data, (length + 1) * sizeof(uint16_t));
+	clipboard_text = data;
 	return 1;
 }
