@@ -25,6 +25,8 @@ namespace tests
 		{
 			cubby main = Ui.NewUser(0, Mail);
 			CopyUserName(main);
+			int closedOnThread = 0;
+			main.FormClosing += delegate { closedOnThread = Thread.CurrentThread.ManagedThreadId; };
 			main.TimeoutTimer.Interval = 1500;
 			Ui.Answer(f => { }, Ui.Press(DialogResult.OK));
 			Ui.Get<Button>(main, "buttonAdd").PerformClick();
@@ -41,6 +43,8 @@ namespace tests
 			Assert.False(main.Visible);
 			Assert.False(Ui.Get<bool>(main, "bClipboradWasUsed"));
 			Assert.True(main.IsDisposed);
+			// The session ends on the UI thread, where the close handlers' clipboard call works
+			Assert.Equal(Thread.CurrentThread.ManagedThreadId, closedOnThread);
 			// Application.Exit closed every form and may have left a quit message: a dialog's loop takes it
 			Ui.Answer(Ui.Press(DialogResult.Cancel));
 			new Form().ShowDialog();
