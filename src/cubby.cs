@@ -83,7 +83,7 @@ namespace usb_cubby
 		public string webSiteFilter = "";
 		public string addressFilter = "";
 
-		private bool bClipboradWasUsed = false;
+		private bool bClipboardWasUsed = false;
 
 		/// <summary>
 		/// Required designer variable.
@@ -105,16 +105,16 @@ namespace usb_cubby
 		private System.Windows.Forms.ColumnHeader columnHeaderPhone;
 		private System.Windows.Forms.ColumnHeader columnHeaderEmail;
 		private System.Windows.Forms.LinkLabel linkLabelWebSite;
-		private System.Windows.Forms.Label labelWorngLoginattempt;
+		private System.Windows.Forms.Label labelWrongLoginAttempt;
 		private System.Windows.Forms.NumericUpDown numericUpDownWrongLoginAttempt;
-		private System.Windows.Forms.Label labelDeleteAfterLogingAttems;
+		private System.Windows.Forms.Label labelDeleteAfterLoginAttempts;
 		private System.Windows.Forms.GroupBox groupBoxChangePassword;
 		private System.Windows.Forms.TextBox textBoxConfirmPassword;
 		private System.Windows.Forms.Label labelConfirmPassword;
 		private System.Windows.Forms.TextBox textBoxNewPassword;
 		private System.Windows.Forms.Label labelNewPassword;
 		private System.Windows.Forms.TextBox textBoxCurrentPassword;
-		private System.Windows.Forms.Label labelCureentPassword;
+		private System.Windows.Forms.Label labelCurrentPassword;
 		private System.Windows.Forms.Label labelMin;
 		private System.Windows.Forms.NumericUpDown numericUpDownTimeout;
 		private System.Windows.Forms.Label labelTimeout;
@@ -628,7 +628,7 @@ namespace usb_cubby
 		{
 			SetFormVisibleThread(false);
 			// Erase clipboard
-			if( bClipboradWasUsed )
+			if( bClipboardWasUsed )
 			{
 				if (IsClipboardFormatAvailable(CF_UNICODETEXT))
 				{
@@ -637,7 +637,7 @@ namespace usb_cubby
 						IntPtr hglb = Marshal.StringToHGlobalUni("erased");
 						if (SetClipboardData(CF_UNICODETEXT, hglb))
 						{
-							bClipboradWasUsed = false;
+							bClipboardWasUsed = false;
 						}
 						else
 						{
@@ -764,16 +764,16 @@ namespace usb_cubby
 			this.labelMin = new System.Windows.Forms.Label();
 			this.numericUpDownTimeout = new System.Windows.Forms.NumericUpDown();
 			this.labelTimeout = new System.Windows.Forms.Label();
-			this.labelWorngLoginattempt = new System.Windows.Forms.Label();
+			this.labelWrongLoginAttempt = new System.Windows.Forms.Label();
 			this.numericUpDownWrongLoginAttempt = new System.Windows.Forms.NumericUpDown();
-			this.labelDeleteAfterLogingAttems = new System.Windows.Forms.Label();
+			this.labelDeleteAfterLoginAttempts = new System.Windows.Forms.Label();
 			this.groupBoxChangePassword = new System.Windows.Forms.GroupBox();
 			this.textBoxConfirmPassword = new System.Windows.Forms.TextBox();
 			this.labelConfirmPassword = new System.Windows.Forms.Label();
 			this.textBoxNewPassword = new System.Windows.Forms.TextBox();
 			this.labelNewPassword = new System.Windows.Forms.Label();
 			this.textBoxCurrentPassword = new System.Windows.Forms.TextBox();
-			this.labelCureentPassword = new System.Windows.Forms.Label();
+			this.labelCurrentPassword = new System.Windows.Forms.Label();
 			this.tabPageRemoteControl = new System.Windows.Forms.TabPage();
 			this.label1 = new System.Windows.Forms.Label();
 			this.buttonAdd = new System.Windows.Forms.Button();
@@ -991,12 +991,12 @@ namespace usb_cubby
 			this.tabPageSettings.Controls.Add(this.labelMin);
 			this.tabPageSettings.Controls.Add(this.numericUpDownTimeout);
 			this.tabPageSettings.Controls.Add(this.labelTimeout);
-			this.tabPageSettings.Controls.Add(this.labelWorngLoginattempt);
+			this.tabPageSettings.Controls.Add(this.labelWrongLoginAttempt);
 			this.tabPageSettings.Controls.Add(this.numericUpDownWrongLoginAttempt);
-			this.tabPageSettings.Controls.Add(this.labelDeleteAfterLogingAttems);
+			this.tabPageSettings.Controls.Add(this.labelDeleteAfterLoginAttempts);
 			this.tabPageSettings.Controls.Add(this.groupBoxChangePassword);
 			this.tabPageSettings.Controls.Add(this.textBoxCurrentPassword);
-			this.tabPageSettings.Controls.Add(this.labelCureentPassword);
+			this.tabPageSettings.Controls.Add(this.labelCurrentPassword);
 			this.tabPageSettings.Location = new System.Drawing.Point(4, 22);
 			this.tabPageSettings.Name = "tabPageSettings";
 			this.tabPageSettings.Padding = new System.Windows.Forms.Padding(3);
@@ -1034,15 +1034,15 @@ namespace usb_cubby
 			this.labelTimeout.TabIndex = 6;
 			this.labelTimeout.Text = "Time out:";
 			// 
-			// labelWorngLoginattempt
+			// labelWrongLoginAttempt
 			// 
-			this.labelWorngLoginattempt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.labelWorngLoginattempt.AutoSize = true;
-			this.labelWorngLoginattempt.Location = new System.Drawing.Point(178, 152);
-			this.labelWorngLoginattempt.Name = "labelWorngLoginattempt";
-			this.labelWorngLoginattempt.Size = new System.Drawing.Size(172, 13);
-			this.labelWorngLoginattempt.TabIndex = 5;
-			this.labelWorngLoginattempt.Text = "Wrong Login Attempt (0 - unlimited)";
+			this.labelWrongLoginAttempt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.labelWrongLoginAttempt.AutoSize = true;
+			this.labelWrongLoginAttempt.Location = new System.Drawing.Point(178, 152);
+			this.labelWrongLoginAttempt.Name = "labelWrongLoginAttempt";
+			this.labelWrongLoginAttempt.Size = new System.Drawing.Size(172, 13);
+			this.labelWrongLoginAttempt.TabIndex = 5;
+			this.labelWrongLoginAttempt.Text = "Wrong Login Attempt (0 - unlimited)";
 			// 
 			// numericUpDownWrongLoginAttempt
 			// 
@@ -1053,15 +1053,15 @@ namespace usb_cubby
 			this.numericUpDownWrongLoginAttempt.TabIndex = 4;
 			this.numericUpDownWrongLoginAttempt.ValueChanged += new System.EventHandler(this.numericUpDownWrongLoginAttempt_ValueChanged);
 			// 
-			// labelDeleteAfterLogingAttems
+			// labelDeleteAfterLoginAttempts
 			// 
-			this.labelDeleteAfterLogingAttems.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.labelDeleteAfterLogingAttems.AutoSize = true;
-			this.labelDeleteAfterLogingAttems.Location = new System.Drawing.Point(19, 153);
-			this.labelDeleteAfterLogingAttems.Name = "labelDeleteAfterLogingAttems";
-			this.labelDeleteAfterLogingAttems.Size = new System.Drawing.Size(106, 13);
-			this.labelDeleteAfterLogingAttems.TabIndex = 3;
-			this.labelDeleteAfterLogingAttems.Text = "Delete All Data After ";
+			this.labelDeleteAfterLoginAttempts.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.labelDeleteAfterLoginAttempts.AutoSize = true;
+			this.labelDeleteAfterLoginAttempts.Location = new System.Drawing.Point(19, 153);
+			this.labelDeleteAfterLoginAttempts.Name = "labelDeleteAfterLoginAttempts";
+			this.labelDeleteAfterLoginAttempts.Size = new System.Drawing.Size(106, 13);
+			this.labelDeleteAfterLoginAttempts.TabIndex = 3;
+			this.labelDeleteAfterLoginAttempts.Text = "Delete All Data After ";
 			// 
 			// groupBoxChangePassword
 			// 
@@ -1130,14 +1130,14 @@ namespace usb_cubby
 			this.textBoxCurrentPassword.UseSystemPasswordChar = true;
 			this.textBoxCurrentPassword.TextChanged += new System.EventHandler(this.textBoxCurrentPassword_TextChanged);
 			// 
-			// labelCureentPassword
+			// labelCurrentPassword
 			// 
-			this.labelCureentPassword.AutoSize = true;
-			this.labelCureentPassword.Location = new System.Drawing.Point(19, 13);
-			this.labelCureentPassword.Name = "labelCureentPassword";
-			this.labelCureentPassword.Size = new System.Drawing.Size(96, 13);
-			this.labelCureentPassword.TabIndex = 0;
-			this.labelCureentPassword.Text = "Current Password: ";
+			this.labelCurrentPassword.AutoSize = true;
+			this.labelCurrentPassword.Location = new System.Drawing.Point(19, 13);
+			this.labelCurrentPassword.Name = "labelCurrentPassword";
+			this.labelCurrentPassword.Size = new System.Drawing.Size(96, 13);
+			this.labelCurrentPassword.TabIndex = 0;
+			this.labelCurrentPassword.Text = "Current Password: ";
 			// 
 			// tabPageRemoteControl
 			// 
@@ -1299,7 +1299,7 @@ namespace usb_cubby
 			{
 				ListViewItem lvi = this.listViewLoginInfo.Items[ this.listViewLoginInfo.SelectedIndices[0] ];
 				Clipboard.SetText(lvi.SubItems[1].Text);
-				bClipboradWasUsed = true;
+				bClipboardWasUsed = true;
 			}
 
 			this.ResetTimer();
@@ -1312,7 +1312,7 @@ namespace usb_cubby
 			{
 				ListViewItem lvi = this.listViewLoginInfo.Items[ this.listViewLoginInfo.SelectedIndices[0] ];
 				Clipboard.SetText( lvi.SubItems[2].Text );
-				bClipboradWasUsed = true;
+				bClipboardWasUsed = true;
 			}
 
 			this.ResetTimer();
@@ -1360,7 +1360,7 @@ namespace usb_cubby
 		private void cubby_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
 		{
 			// Erase clipboard after closing application
-			if( bClipboradWasUsed )
+			if( bClipboardWasUsed )
 				Clipboard.SetText("erased");
 		}
 
@@ -1379,7 +1379,7 @@ namespace usb_cubby
 				txt += "Address: " + page.Address + "\r\n";
 				txt += "Comment: " + Utils.ReplaceSingleCRorLF(page.Comment);
 				Clipboard.SetText(txt);
-				bClipboradWasUsed = true;
+				bClipboardWasUsed = true;
 			}
 
 			this.ResetTimer();
@@ -1394,7 +1394,7 @@ namespace usb_cubby
 				PhoneEmailAddress page = this.addressItemList[lvi.ImageIndex];
 				string txt = page.Email;
 				Clipboard.SetText(txt);
-				bClipboradWasUsed = true;
+				bClipboardWasUsed = true;
 			}
 
 			this.ResetTimer();

@@ -41,7 +41,7 @@ namespace tests
 			Assert.Equal(new[] { "Add new website", "usb-cubby session has been expired!" }, Ui.Shown);
 			Assert.Single(main.siteItemList);
 			Assert.False(main.Visible);
-			Assert.False(Ui.Get<bool>(main, "bClipboradWasUsed"));
+			Assert.False(Ui.Get<bool>(main, "bClipboardWasUsed"));
 			Assert.True(main.IsDisposed);
 			// The session ends on the UI thread, where the close handlers' clipboard call works
 			Assert.Equal(Thread.CurrentThread.ManagedThreadId, closedOnThread);
