@@ -123,10 +123,10 @@ namespace usb_cubby
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemResetWebsiteFiltering;
 		private System.Windows.Forms.Label labelFiltered;
 		private System.Windows.Forms.ContextMenuStrip contextMenuStripAddresses;
-		private System.Windows.Forms.ToolStripMenuItem sortByAddressesToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem filterByNamesToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem resetToolStripMenuItem;
-		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.ToolStripMenuItem copyUserNameOfSelectedItemToolStripMenuItem;
+		private System.Windows.Forms.Label labelNotImplemented;
+		private System.Windows.Forms.ToolStripMenuItem copySiteItemToClipboardToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem userNameToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem passwordToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem copySelectItemToClipboardToolStripMenuItem;
@@ -592,16 +592,16 @@ namespace usb_cubby
 			this.ResetTimer();
 		}
 
-		private void SetFormVisible( bool bb /*true or false*/)
+		private void SetFormVisible( bool bVisible)
 		{
-			this.Visible = bb;
+			this.Visible = bVisible;
 			if ( this.addEditWebSite != null )
 				this.addEditWebSite.Close();
 			if ( this.addEditAddress != null )
 				this.addEditAddress.Close();
 		}
 
-		delegate void SetFormVisibleDelegate(bool bb /*true or false*/);
+		delegate void SetFormVisibleDelegate(bool bVisible);
 
 		private void SetFormVisibleThread(bool bVisible)
 		{
@@ -741,7 +741,7 @@ namespace usb_cubby
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(cubby));
 			this.tabControlFunctions = new System.Windows.Forms.TabControl();
 			this.contextMenuStripAddresses = new System.Windows.Forms.ContextMenuStrip(this.components);
-			this.sortByAddressesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.filterByNamesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.resetToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.copySelectItemToClipboardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.tabPageLoginInfo = new System.Windows.Forms.TabPage();
@@ -752,7 +752,7 @@ namespace usb_cubby
 			this.contextMenuStripWebsites = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.toolStripMenuItemFilterByWebsite = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItemResetWebsiteFiltering = new System.Windows.Forms.ToolStripMenuItem();
-			this.copyUserNameOfSelectedItemToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.copySiteItemToClipboardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.userNameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.passwordToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.tabPagePhonesAndAddresses = new System.Windows.Forms.TabPage();
@@ -775,7 +775,7 @@ namespace usb_cubby
 			this.textBoxCurrentPassword = new System.Windows.Forms.TextBox();
 			this.labelCurrentPassword = new System.Windows.Forms.Label();
 			this.tabPageRemoteControl = new System.Windows.Forms.TabPage();
-			this.label1 = new System.Windows.Forms.Label();
+			this.labelNotImplemented = new System.Windows.Forms.Label();
 			this.buttonAdd = new System.Windows.Forms.Button();
 			this.buttonDelete = new System.Windows.Forms.Button();
 			this.linkLabelWebSite = new System.Windows.Forms.LinkLabel();
@@ -814,18 +814,18 @@ namespace usb_cubby
 			// contextMenuStripAddresses
 			// 
 			this.contextMenuStripAddresses.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-																									   this.sortByAddressesToolStripMenuItem,
+																									   this.filterByNamesToolStripMenuItem,
 																									   this.resetToolStripMenuItem,
 																									   this.copySelectItemToClipboardToolStripMenuItem});
 			this.contextMenuStripAddresses.Name = "contextMenuStripAddresses";
 			this.contextMenuStripAddresses.Size = new System.Drawing.Size(241, 92);
 			// 
-			// sortByAddressesToolStripMenuItem
+			// filterByNamesToolStripMenuItem
 			// 
-			this.sortByAddressesToolStripMenuItem.Name = "sortByAddressesToolStripMenuItem";
-			this.sortByAddressesToolStripMenuItem.Size = new System.Drawing.Size(240, 22);
-			this.sortByAddressesToolStripMenuItem.Text = "Filter by Names";
-			this.sortByAddressesToolStripMenuItem.Click += new System.EventHandler(this.sortByAddressesToolStripMenuItem_Click);
+			this.filterByNamesToolStripMenuItem.Name = "filterByNamesToolStripMenuItem";
+			this.filterByNamesToolStripMenuItem.Size = new System.Drawing.Size(240, 22);
+			this.filterByNamesToolStripMenuItem.Text = "Filter by Names";
+			this.filterByNamesToolStripMenuItem.Click += new System.EventHandler(this.filterByNamesToolStripMenuItem_Click);
 			// 
 			// resetToolStripMenuItem
 			// 
@@ -897,7 +897,7 @@ namespace usb_cubby
 			this.contextMenuStripWebsites.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {						
 																									   this.toolStripMenuItemFilterByWebsite,
 																									   this.toolStripMenuItemResetWebsiteFiltering,
-																									   this.copyUserNameOfSelectedItemToolStripMenuItem});
+																									   this.copySiteItemToClipboardToolStripMenuItem});
 			this.contextMenuStripWebsites.Name = "contextMenuStripWebsites";
 			this.contextMenuStripWebsites.Size = new System.Drawing.Size(241, 70);
 			// 
@@ -915,14 +915,14 @@ namespace usb_cubby
 			this.toolStripMenuItemResetWebsiteFiltering.Text = "Reset Filtering";
 			this.toolStripMenuItemResetWebsiteFiltering.Click += new System.EventHandler(this.toolStripMenuItemResetWebsiteFiltering_Click);
 			// 
-			// copyUserNameOfSelectedItemToolStripMenuItem
+			// copySiteItemToClipboardToolStripMenuItem
 			// 
-			this.copyUserNameOfSelectedItemToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.copySiteItemToClipboardToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 																																  this.userNameToolStripMenuItem,
 																																  this.passwordToolStripMenuItem});
-			this.copyUserNameOfSelectedItemToolStripMenuItem.Name = "copyUserNameOfSelectedItemToolStripMenuItem";
-			this.copyUserNameOfSelectedItemToolStripMenuItem.Size = new System.Drawing.Size(240, 22);
-			this.copyUserNameOfSelectedItemToolStripMenuItem.Text = "Selected Item Copy to Clipboard";
+			this.copySiteItemToClipboardToolStripMenuItem.Name = "copySiteItemToClipboardToolStripMenuItem";
+			this.copySiteItemToClipboardToolStripMenuItem.Size = new System.Drawing.Size(240, 22);
+			this.copySiteItemToClipboardToolStripMenuItem.Text = "Selected Item Copy to Clipboard";
 			// 
 			// userNameToolStripMenuItem
 			// 
@@ -1141,7 +1141,7 @@ namespace usb_cubby
 			// 
 			// tabPageRemoteControl
 			// 
-			this.tabPageRemoteControl.Controls.Add(this.label1);
+			this.tabPageRemoteControl.Controls.Add(this.labelNotImplemented);
 			this.tabPageRemoteControl.Location = new System.Drawing.Point(4, 22);
 			this.tabPageRemoteControl.Name = "tabPageRemoteControl";
 			this.tabPageRemoteControl.Size = new System.Drawing.Size(485, 234);
@@ -1149,16 +1149,16 @@ namespace usb_cubby
 			this.tabPageRemoteControl.Text = "Remote Control";
 			this.tabPageRemoteControl.UseVisualStyleBackColor = true;
 			// 
-			// label1
+			// labelNotImplemented
 			// 
-			this.label1.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
-			this.label1.AutoSize = true;
-			this.label1.Font = new System.Drawing.Font("Arial Black", 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.label1.Location = new System.Drawing.Point(140, 66);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(211, 30);
-			this.label1.TabIndex = 0;
-			this.label1.Text = "Not Implemented";
+			this.labelNotImplemented.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+			this.labelNotImplemented.AutoSize = true;
+			this.labelNotImplemented.Font = new System.Drawing.Font("Arial Black", 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.labelNotImplemented.Location = new System.Drawing.Point(140, 66);
+			this.labelNotImplemented.Name = "labelNotImplemented";
+			this.labelNotImplemented.Size = new System.Drawing.Size(211, 30);
+			this.labelNotImplemented.TabIndex = 0;
+			this.labelNotImplemented.Text = "Not Implemented";
 			// 
 			// buttonAdd
 			// 
@@ -1280,7 +1280,7 @@ namespace usb_cubby
 			this.tabPagePhonesAndAddresses.Text = "Phones, e-mails, Addresses";
 		}
 
-		private void sortByAddressesToolStripMenuItem_Click(object sender, System.EventArgs e)
+		private void filterByNamesToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			this.ResetTimer();
 			FilterText ft = new FilterText(this,false);
@@ -1371,13 +1371,13 @@ namespace usb_cubby
 			{
 				string txt = "";
 				ListViewItem lvi = this.listViewPhoneAddress.Items[ this.listViewPhoneAddress.SelectedIndices[0] ];
-				PhoneEmailAddress page = this.addressItemList[lvi.ImageIndex];
-				txt += "Name: " + page.Name + "\r\n";
-				txt += "Phone: " + page.Phone + "\r\n";
-				txt += "Cell: " + page.Cell + "\r\n";
-				txt += "E-mail: " + page.Email + "\r\n";
-				txt += "Address: " + page.Address + "\r\n";
-				txt += "Comment: " + Utils.ReplaceSingleCRorLF(page.Comment);
+				PhoneEmailAddress item = this.addressItemList[lvi.ImageIndex];
+				txt += "Name: " + item.Name + "\r\n";
+				txt += "Phone: " + item.Phone + "\r\n";
+				txt += "Cell: " + item.Cell + "\r\n";
+				txt += "E-mail: " + item.Email + "\r\n";
+				txt += "Address: " + item.Address + "\r\n";
+				txt += "Comment: " + Utils.ReplaceSingleCRorLF(item.Comment);
 				Clipboard.SetText(txt);
 				bClipboardWasUsed = true;
 			}
@@ -1391,8 +1391,8 @@ namespace usb_cubby
 			if ( this.listViewPhoneAddress.SelectedIndices.Count == 1 )
 			{
 				ListViewItem lvi = this.listViewPhoneAddress.Items[ this.listViewPhoneAddress.SelectedIndices[0] ];
-				PhoneEmailAddress page = this.addressItemList[lvi.ImageIndex];
-				string txt = page.Email;
+				PhoneEmailAddress item = this.addressItemList[lvi.ImageIndex];
+				string txt = item.Email;
 				Clipboard.SetText(txt);
 				bClipboardWasUsed = true;
 			}

@@ -67,11 +67,11 @@ namespace tests
 			cubby main = Ui.NewUser(1, Ann, Bob);
 			ListView list = Ui.Get<ListView>(main, "listViewPhoneAddress");
 			Ui.Answer(Ui.Fill("ROE"));
-			Ui.Get<ToolStripMenuItem>(main, "sortByAddressesToolStripMenuItem").PerformClick();
+			Ui.Get<ToolStripMenuItem>(main, "filterByNamesToolStripMenuItem").PerformClick();
 			Assert.Equal(new[] { "bob Roe" }, Ui.Texts(list, 0));
 			Assert.Equal("Phones, e-mails, Addresses *", Ui.Get<TabPage>(main, "tabPagePhonesAndAddresses").Text);
 			Ui.Answer(Ui.Press(DialogResult.Cancel));
-			Ui.Get<ToolStripMenuItem>(main, "sortByAddressesToolStripMenuItem").PerformClick();
+			Ui.Get<ToolStripMenuItem>(main, "filterByNamesToolStripMenuItem").PerformClick();
 			Assert.Equal("ROE", main.addressFilter);
 			Ui.Get<ToolStripMenuItem>(main, "resetToolStripMenuItem").PerformClick();
 			Assert.Equal(2, list.Items.Count);
