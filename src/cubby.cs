@@ -138,8 +138,6 @@ namespace usb_cubby
 
 		public cubby()
 		{
-			string s1 = System.Windows.Forms.Application.ExecutablePath;
-
 			FileInfo fil = new FileInfo(System.Windows.Forms.Application.ExecutablePath);
 			string appPath =Path.Combine(fil.Directory.ToString(), "DataFiles");
 			if ( ! Directory.Exists(appPath) ) 
@@ -1392,8 +1390,7 @@ namespace usb_cubby
 			{
 				ListViewItem lvi = this.listViewPhoneAddress.Items[ this.listViewPhoneAddress.SelectedIndices[0] ];
 				PhoneEmailAddress item = this.addressItemList[lvi.ImageIndex];
-				string txt = item.Email;
-				Clipboard.SetText(txt);
+				Clipboard.SetText(item.Email);
 				bClipboardWasUsed = true;
 			}
 
